@@ -155,7 +155,7 @@ public class GeneratorLevels : MonoBehaviour
         float Dist = UnityEngine.Random.Range(-3f, 4 - LevelWidth);
 
         GameObject Wall = PS.SpawnFromPool("Wall", new Vector3(-5, -Level.GetValue() * LevelHeight, 0), Quaternion.identity);
-        Wall.GetComponentInChildren<MeshRenderer>().materials[0] = WallSkin;
+        Wall.GetComponentInChildren<MeshRenderer>().material = WallSkin;
         // The left wall starts at x = -5 and is scaled by Dist + 5 to reach the gap.
         Wall.transform.localScale = new Vector3(Dist+5,1,1);
         GameObject Trig = PS.SpawnFromPool("Trigger", new Vector3(Dist, -Level.GetValue() * LevelHeight - 0.5f, 0), Quaternion.identity);
@@ -173,7 +173,7 @@ public class GeneratorLevels : MonoBehaviour
             Trigger = PrevTrigger;
         }
         GameObject Wall1 = PS.SpawnFromPool("Wall", new Vector3(Dist+LevelWidth, -Level.GetValue() * LevelHeight, 0), Quaternion.identity);
-        Wall1.GetComponentInChildren<MeshRenderer>().materials[0] = WallSkin;
+        Wall1.GetComponentInChildren<MeshRenderer>().material = WallSkin;
         // The right wall starts at the gap's right edge and fills to x = 5.
         Wall1.transform.localScale = new Vector3(5-(Dist + LevelWidth),1,1);
         // Aims the camera one level above the level just spawned.

@@ -193,7 +193,16 @@ public class ShopMenuScript : MonoBehaviour
     }
     public void SetBackgroundMaterial(ShopElements Item)
     {
+        if (MoneyScript.BoughtItems[Item.name])
+        {
+            GameObject.FindGameObjectWithTag("Background").GetComponent<MeshRenderer>().material = Item.SkinMaterial;
 
+            ResetAllButtons(Item);
+        }
+        else
+        {
+            ShowBuyUI(Item);
+        }
     }
     public void SetPlayerHat(ShopElements Item)
     {
