@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 
 public class AudioSettings : MonoBehaviour
@@ -9,10 +10,10 @@ public class AudioSettings : MonoBehaviour
     /// <summary>
     /// Applies the saved Music and Sound flags to the sources and to the toggle indicators.
     /// </summary>
-    private void Start()
+    private IEnumerator Start()
     {
-        // This loop never yields, so if sv is still null the frame never finishes.
-        while(MoneyScript.sv == null){ }
+        // Waits a frame at a time until MoneyScript has loaded sv.
+        while(MoneyScript.sv == null){ yield return null; }
         if(!MoneyScript.sv.Music)
         {
             print("Music = " + MoneyScript.sv.Music);

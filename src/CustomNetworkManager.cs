@@ -62,12 +62,12 @@ public class CustomNetworkManager : NetworkManager
 
                 WaitingText.text = string.Format("Waiting for players({0}/6)...\n{1}sec", NetworkServer.connections.Count, Mathf.RoundToInt(Timer));
 
-                if (NetworkServer.localConnections.Count == 2 && !TwoOnServer)
+                if (NetworkServer.connections.Count == 2 && !TwoOnServer)
                 {
                     TwoOnServer = true;
                     Timer = 60;
                 }
-                else if (NetworkServer.localConnections.Count == 4 && !FourOnServer)
+                else if (NetworkServer.connections.Count == 4 && !FourOnServer)
                 {
                     FourOnServer = true;
                     // Four players only shorten the wait: 45 s left becomes 30, 20 s left stays
@@ -77,7 +77,7 @@ public class CustomNetworkManager : NetworkManager
                         Timer = 30;
                     }
                 }
-                else if (NetworkServer.localConnections.Count == 6 || Timer <= 0)
+                else if (NetworkServer.connections.Count == 6 || Timer <= 0)
                 {
                     print("Server Ready");
 
@@ -109,11 +109,12 @@ public class CustomNetworkManager : NetworkManager
 
             foreach (MatchInfoSnapshot info in responseData)
             {
-                // Skips full matches and ones with no players.
+                // Joins the first match that has players and room.
                 if (info.currentSize < info.maxSize && info.currentSize > 0)
                 {
                     matchMaker.JoinMatch(info.networkId, string.Empty, string.Empty, string.Empty, 0, 0, OnJoinMatch);
                     FoundedMatch = true;
+                    break;
                 }
             }
 

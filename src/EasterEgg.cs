@@ -17,6 +17,10 @@ public class EasterEgg : MonoBehaviour
     {
         LangManager.OnSwitchLang += LangManager_OnSwitchLang;
     }
+    private void OnDestroy()
+    {
+        LangManager.OnSwitchLang -= LangManager_OnSwitchLang;
+    }
     private void LangManager_OnSwitchLang()
     {
         // Count stays at 21 only until the next touch, so a language switch keeps the surprise

@@ -70,7 +70,7 @@ public class GeneratorLevels : MonoBehaviour
         ScoreText = GGMenu.GetComponentsInChildren<Text>()[0];
         MenuAnimator.SetBool("IsPlaying", false);
         PS = PoolSpawner.Instance;
-        // Level starts at 2, so score displays subtract 2 or 3 from it.
+        // Level starts at 2, so score displays subtract 2 from it.
         Level = new SecureInt(2);
         while(Player == null)
         {
@@ -98,6 +98,9 @@ public class GeneratorLevels : MonoBehaviour
 
     public void StartGame()
     {
+        // Space or Play may come before the local networked player has been found.
+        if(Player == null)
+            return;
         print("Starting game");
         ScoreNowText.gameObject.SetActive(true);
         Player.StartGame();
@@ -112,13 +115,12 @@ public class GeneratorLevels : MonoBehaviour
     {
         ScoreNowText.gameObject.SetActive(false);
         GGAnimator.SetBool("IsPlaying", false);
-        // With no stored key the current result becomes the best, even if it is zero or negative.
+        // With no stored key the current result becomes the best.
         if(!PlayerPrefs.HasKey("BestScore"))
-            PlayerPrefs.SetInt("BestScore", Level.GetValue()-3);
-        if(PlayerPrefs.GetInt("BestScore") < Level.GetValue()-3)
-            PlayerPrefs.SetInt("BestScore", Level.GetValue()-3);
-        // Reports Level minus 3, while the score text below shows Level minus 2, one higher.
-        Social.ReportScore(Level.GetValue()-3, LeaderBoardId,(bool success) =>
+            PlayerPrefs.SetInt("BestScore", Level.GetValue()-2);
+        if(PlayerPrefs.GetInt("BestScore") < Level.GetValue()-2)
+            PlayerPrefs.SetInt("BestScore", Level.GetValue()-2);
+        Social.ReportScore(Level.GetValue()-2, LeaderBoardId,(bool success) =>
         {
             if(success)
                 Debug.Log("Added new record");

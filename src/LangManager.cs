@@ -28,10 +28,10 @@ public class LangManager : MonoBehaviour
     private int Index = 0;
     public static Lang NowLang;
 
-    private void Start()
+    private IEnumerator Start()
     {
-        // Unlike HatScript, this loop never yields, so it blocks until sv is set.
-        while(MoneyScript.sv==null){print("Waiting for SavedData");}
+        // Like HatScript, waits a frame at a time until sv is set.
+        while(MoneyScript.sv==null){print("Waiting for SavedData"); yield return null;}
         Index = MoneyScript.sv.Language;
         StartCoroutine(LangLoad());
     }

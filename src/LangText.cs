@@ -21,6 +21,12 @@ public class LangText : MonoBehaviour
     {
         LangManager.OnSwitchLang += LangManager_OnSwitchLang;
     }
+    private void OnDestroy()
+    {
+        // Removes both subscriptions, from Awake and from Start.
+        LangManager.OnSwitchLang -= LangManager_OnSwitchLang;
+        LangManager.OnSwitchLang -= LangManager_OnSwitchLang;
+    }
     private void LangManager_OnSwitchLang()
     {
         // An unrecognised TextType falls to default and leaves the text unchanged.

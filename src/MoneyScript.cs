@@ -46,6 +46,11 @@ public class MoneyScript : MonoBehaviour
         LangManager.OnSwitchLang += ShowMoney;
     }
 
+    private void OnDestroy()
+    {
+        LangManager.OnSwitchLang -= ShowMoney;
+    }
+
     private void ShowMoney()
     {
         MoneyText.text = FormatIntToText(Money.GetValue());

@@ -13,12 +13,12 @@ namespace UnityEngine.Networking
     public static class NetworkServer
     {
         public static bool active;
-        static List<NetworkConnection> all;
+        static List<NetworkConnection> all, local;
 
         public static List<NetworkConnection> connections => all ??= new List<NetworkConnection>();
 
-        /// <summary>Every connection is on this machine.</summary>
-        public static List<NetworkConnection> localConnections => connections;
+        /// <summary>The host's own client; remote players are in connections alone.</summary>
+        public static List<NetworkConnection> localConnections => local ??= new List<NetworkConnection>();
     }
 
     public class NetworkBehaviour : MonoBehaviour
@@ -37,6 +37,7 @@ namespace UnityEngine.Networking
         {
             NetworkServer.active = true;
             NetworkServer.connections.Add(new NetworkConnection());
+            NetworkServer.localConnections.Add(NetworkServer.connections[^1]);
             StartClient(info);
         }
 
@@ -51,6 +52,7 @@ namespace UnityEngine.Networking
             Destroy(LocalPlayer);
             NetworkServer.active = false;
             NetworkServer.connections.Clear();
+            NetworkServer.localConnections.Clear();
         }
 
         public void StartMatchMaker() => matchMaker ??= new NetworkMatch();

@@ -24,6 +24,8 @@ namespace UnityEngine
         {
             if (obj is GameObject gameObject)
             {
+                foreach (MonoBehaviour script in gameObject.Tree(false).SelectMany(g => g.Components.OfType<MonoBehaviour>()).Where(s => s.Awoken))
+                    Engine.Send(script, "OnDestroy");
                 gameObject.transform.SetParent(null);
                 Engine.Roots.Remove(gameObject);
             }

@@ -4,6 +4,7 @@ using System.Reflection;
 using GooglePlayGames;
 using UnityEngine;
 using UnityEngine.Networking;
+using UnityEngine.Networking.Match;
 using UnityEngine.Purchasing;
 using UnityEngine.UI;
 using Xunit;
@@ -95,13 +96,13 @@ public class GameTests
         LoseRun();
         int level = GeneratorLevels.Instance.Level.GetValue();
         Assert.Equal("Score: " + (level - 2), TextOf("Score"));
-        Assert.Equal("Best: " + (level - 3), TextOf("Best"));
+        Assert.Equal("Best: " + (level - 2), TextOf("Best"));
 
         Click("Restart");
         Assert.InRange(Vector3.Distance(Player.position, new Vector3(0, -3, 0)), 0, 0.01f);
         Assert.Empty(Walls());
         Restart();
-        Assert.Equal(level - 3, PlayerPrefs.GetInt("BestScore"));
+        Assert.Equal(level - 2, PlayerPrefs.GetInt("BestScore"));
     }
 
     [Fact]
@@ -200,7 +201,11 @@ public class GameTests
     public void LanguageSwitchesEveryTextWrapsAndIsKept()
     {
         Start();
+        GameObject destroyed = GameObject.Find("Tutorial0");
+        string english = destroyed.GetComponent<Text>().text;
+        UnityEngine.Object.Destroy(destroyed);
         Click("Language");
+        Assert.Equal(english, destroyed.GetComponent<Text>().text);
         Assert.Equal("Русский", Scene.FindButton("Language").GetComponentInChildren<Text>().text);
         Assert.Equal("Спуск в шахту", TextOf("Logo"));
         Assert.Equal("Музыка", TextOf("SettingsParam0"));
@@ -273,7 +278,7 @@ public class GameTests
 
         Click("Play");
         LoseRun();
-        Assert.Equal(GeneratorLevels.Instance.Level.GetValue() - 3, PlayGamesPlatform.Instance.Scores["LEADERBOARD_ID"]);
+        Assert.Equal(GeneratorLevels.Instance.Level.GetValue() - 2, PlayGamesPlatform.Instance.Scores["LEADERBOARD_ID"]);
         GeneratorLevels.Instance.GetAchivment(GPServices.achievement_across_the_border);
         Assert.Equal(100, PlayGamesPlatform.Instance.Achievements[GPServices.achievement_across_the_border]);
     }
@@ -299,5 +304,9 @@ public class GameTests
         Frames(1500);
         Assert.Null(GameObject.Find("LoadingScreen"));
         Assert.Equal("RaceStarted", network.matchName);
+
+        new NetworkMatch().CreateMatch("RaceMatch", 6, true, "", "", "", 0, 0, (success, info, match) => { });
+        Click("Race");
+        new NetworkMatch().ListMatches(0, 10, "RaceMatch", true, 0, 0, (success, info, matches) => Assert.Equal(new[] { 2, 1 }, matches.Select(m => m.currentSize)));
     }
 }
