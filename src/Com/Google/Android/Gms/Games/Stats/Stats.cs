@@ -1,10 +1,3 @@
-namespace GooglePlayGames
-{
-    using System;
-
-    internal delegate void ReportProgress(string id, double progress, Action<bool> callback);
-}
-
 namespace Com.Google.Android.Gms.Games.Stats
 {
     public interface Stats
