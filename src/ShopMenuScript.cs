@@ -127,7 +127,7 @@ public class ShopMenuScript : MonoBehaviour
             yield return null;
         }
 
-        ChangeList(3);
+        ChangeList((int)ShopItemType.PlayerHat);
 
         print("Buttons ready");
 
@@ -272,7 +272,7 @@ public class ShopMenuScript : MonoBehaviour
 
         if (MoneyScript.Instance.Money.GetValue() < Item.Cost)
         {
-            ChangeList(4);
+            ChangeList((int)ShopItemType.MoneyDonation);
             print("Not enough money");
         }
         else
