@@ -150,8 +150,8 @@ public class GeneratorLevels : MonoBehaviour
     {
         Debug.Log("Generating new level");
         // The gap narrows as levels rise: at Level 30 the upper bound is 4 - 2 = 2, and from Level
-        // 38 on integer division gives 4 - 2 = 2 and then falls below 1.5, where the clamp stops
-        // it, so the width becomes 1.5 exactly.
+        // 45 on integer division gives 4 - 3 = 1, below 1.5, where the clamp stops it, so the
+        // width becomes 1.5 exactly.
         float LevelWidth = UnityEngine.Random.Range(1.5f, Mathf.Clamp(4 - (Level.GetValue()/15), 1.5f, 7f));
         // Dist is the gap's left edge; the upper bound keeps the right edge at or below 4.
         float Dist = UnityEngine.Random.Range(-3f, 4 - LevelWidth);
