@@ -1,6 +1,6 @@
 // Stand-in for the Google Play Games sign-in service (GooglePlayGames.PlayGamesPlatform): sign-in
 // succeeds; scores and achievements are kept in memory and accepted only while signed in. Below it,
-// empty declarations of the plugin types that the plugin files in src/ name and no job calls.
+// empty declarations of the plugin types that the plugin files in src/ name and the game never calls.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
